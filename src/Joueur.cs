@@ -593,7 +593,7 @@ namespace Belote
             bool prendre = false;
             int couleur = 0;
             int pointsMax = 0;
-            for (int i = 0; i <= 3; i++)
+            for (int i = 1; i <= 4; i++)
             {
                 // The suit of the turned-up card is skipped. Among the suits above the threshold,
                 // the highest total wins, and a tie keeps the lower suit.

@@ -13,7 +13,7 @@ namespace Belote
         {
             // The ini file is looked for next to the executing assembly, not in the current
             // working directory.
-            chemin = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.ToString()) + "\\";
+            chemin = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\";
             chemin += "preferences.ini";
             String section = "Preferences";
             IniFile objIniFile = new IniFile(chemin);
