@@ -328,14 +328,18 @@ namespace Belote.Tests
             string total = null;
             int lignes = -1;
             bool litige = true;
-            pendant<Scores>(s =>
+            Action ouvrir = delegate
             {
-                lignes = champ<ListView>(s, "lstScores").Items.Count;
-                total = champ<Label>(s, "libTotal").Text;
-                litige = champ<Label>(s, "libConflit").Visible;
-                s.Close();
-            });
-            champ<MenuItem>(frm, "menuItem5").PerformClick();
+                pendant<Scores>(s =>
+                {
+                    lignes = champ<ListView>(s, "lstScores").Items.Count;
+                    total = champ<Label>(s, "libTotal").Text;
+                    litige = champ<Label>(s, "libConflit").Visible;
+                    s.Close();
+                });
+                champ<MenuItem>(frm, "menuItem5").PerformClick();
+            };
+            ouvrir();
             Assert.AreEqual(0, lignes);
             Assert.AreEqual("Total : Nous 0 - Eux 0", total);
             Assert.IsFalse(litige);
@@ -345,14 +349,7 @@ namespace Belote.Tests
             jeu.equipe1.nouveauScore(0);
             jeu.equipe2.nouveauScore(80);
             jeu.pointsConflit = 81;
-            pendant<Scores>(s =>
-            {
-                lignes = champ<ListView>(s, "lstScores").Items.Count;
-                total = champ<Label>(s, "libTotal").Text;
-                litige = champ<Label>(s, "libConflit").Visible;
-                s.Close();
-            });
-            champ<MenuItem>(frm, "menuItem5").PerformClick();
+            ouvrir();
             Assert.AreEqual(2, lignes);
             Assert.AreEqual("Total : Nous 90 - Eux 150", total);
             Assert.IsTrue(litige);
