@@ -172,7 +172,7 @@ namespace Belote
                 Brush brCouleur = new SolidBrush(couleur);
 
                 // effacer la surface à dessiner
-                g.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, largeurCarte, hauteurCarte));
+                g.FillRectangle(Brushes.White, new Rectangle(0, 0, largeurCarte, hauteurCarte));
 
                 // important!! sinon, la méthode drawString ne tient pas cotre des dimensions fournies dans 'largeurCadreTexte'
                 StringFormat sf = new StringFormat(StringFormatFlags.NoClip);
@@ -204,7 +204,9 @@ namespace Belote
                             sizeImgCoeur, sizeImgCoeur), rectImg, GraphicsUnit.Pixel);
                     }
                 }
-
+                f.Dispose();
+                brCouleur.Dispose();
+                sf.Dispose();
             }
             else
             {
@@ -218,7 +220,9 @@ namespace Belote
         
             // The border uses the upright card size, so it would not fit the sideways back.
             if (!horizontal)
-                g.DrawRectangle(new Pen(Color.Black), new Rectangle(0, 0, Carte.largeurCarte-1, Carte.hauteurCarte-1));
+                g.DrawRectangle(Pens.Black, new Rectangle(0, 0, Carte.largeurCarte-1, Carte.hauteurCarte-1));
+            imgCoeur.Dispose();
+            g.Dispose();
         }
 
         public int getCouleur()

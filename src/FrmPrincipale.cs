@@ -86,7 +86,7 @@ namespace Belote
             this.menuItem4,
             this.menu_quitter});
 			this.menu_Partie.Text = "Partie";
-			this.menu_Partie.Click += new System.EventHandler(this.menuItem1_Click);
+			this.menu_Partie.Popup += new System.EventHandler(this.menuItem1_Click);
 			// 
 			// menu_nouvellePartie
 			// 
@@ -340,10 +340,15 @@ namespace Belote
 			assembly = System.Reflection.Assembly.GetExecutingAssembly();
 			// The resource name is the assembly name plus ".Images.Tapis.gif", so the embedded
 			// file must keep that path relative to the assembly name.
-			System.Drawing.Bitmap imgTapis = new System.Drawing.Bitmap(assembly.GetManifestResourceStream(strAppName + ".Images.Tapis.gif"));
+			System.IO.Stream fluxTapis = assembly.GetManifestResourceStream(strAppName + ".Images.Tapis.gif");
+			System.Drawing.Bitmap imgTapis = new System.Drawing.Bitmap(fluxTapis);
 			tapis = new System.Drawing.Bitmap(picPlateau.Width, picPlateau.Height);
 			// The felt image is stretched to the board size once, so redraws only need to copy it.
-			System.Drawing.Graphics.FromImage(tapis).DrawImage(imgTapis, new System.Drawing.Rectangle(0, 0, picPlateau.Width, picPlateau.Height), new System.Drawing.Rectangle(0, 0, imgTapis.Width, imgTapis.Height), System.Drawing.GraphicsUnit.Pixel);
+			System.Drawing.Graphics gTapis = System.Drawing.Graphics.FromImage(tapis);
+			gTapis.DrawImage(imgTapis, new System.Drawing.Rectangle(0, 0, picPlateau.Width, picPlateau.Height), new System.Drawing.Rectangle(0, 0, imgTapis.Width, imgTapis.Height), System.Drawing.GraphicsUnit.Pixel);
+			gTapis.Dispose();
+			imgTapis.Dispose();
+			fluxTapis.Dispose();
 			
 			dessiner();
 		}
@@ -370,7 +375,7 @@ namespace Belote
 			System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(plateau);
 			int w = plateau.Width;
 			int h = plateau.Height;
-			g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.Green), new System.Drawing.Rectangle(0, 0, w, h));
+			g.FillRectangle(System.Drawing.Brushes.Green, new System.Drawing.Rectangle(0, 0, w, h));
 			g.DrawImage(tapis, 0, 0);
 			
 			Carte c;
@@ -475,7 +480,7 @@ namespace Belote
 			{
 				g.DrawImage(carteSelectionnee.image, carteSelectionnee.x, carteSelectionnee.y);
 			}
-		
+			g.Dispose();
 		}
 		
 		private void dessine_message(System.Drawing.Graphics g, int _x, int _y, string msg)
@@ -506,13 +511,13 @@ namespace Belote
 			
 			
 			//fond
-			g.FillEllipse(new System.Drawing.SolidBrush(System.Drawing.Color.White),
+			g.FillEllipse(System.Drawing.Brushes.White,
 						  pos_x,
 						  pos_y,
 						  width,
 						  height);
 		
-			g.DrawEllipse(new System.Drawing.Pen(System.Drawing.Color.Black), pos_x, pos_y, width, height);
+			g.DrawEllipse(System.Drawing.Pens.Black, pos_x, pos_y, width, height);
 			
 			System.Drawing.StringFormat strFmt;
 			strFmt = new System.Drawing.StringFormat(System.Drawing.StringFormatFlags.NoClip);
@@ -520,9 +525,11 @@ namespace Belote
 			
 			g.DrawString(msg,
 						 fnt,
-						 new System.Drawing.SolidBrush(System.Drawing.Color.Black),
+						 System.Drawing.Brushes.Black,
 						 new System.Drawing.RectangleF(pos_x, pos_y + height / 2 - height/8, width, height / 4),
 						 strFmt);
+			strFmt.Dispose();
+			fnt.Dispose();
 
 
 		}

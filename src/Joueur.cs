@@ -191,8 +191,7 @@ namespace Belote
         {
             for (int i = 0; i < cartes.getCount(); i++)
             {
-                // The suit of carteCentrale is used as trump for the comparison.
-                if (cartes.get(i).SuperieureA(carte, jeu.carteCentrale.getCouleur()))
+                if (cartes.get(i).SuperieureA(carte, jeu.couleurAtout))
                 {
                     return true;
                 }
@@ -385,7 +384,11 @@ namespace Belote
                 for (int c = 1; c <= 3; c++)
                 {
                     j = j.getJoueurSuivant();
+                    // Each player follows the rules on the test trick, and its hand is left
+                    // unrestricted afterward, as after a real play.
+                    j.calculeCartesAutorisees(pli);
                     pli.setCarte(j, j.jouer(pli));
+                    j.ToutesCartesAutorisees(true);
                 }
                 if (pli.getJoueurRemporte().Equals(this))
                 {

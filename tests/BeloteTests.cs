@@ -162,7 +162,7 @@ namespace Belote.Tests
             Assert.AreEqual(11, jeu.paquet.resteCartes());
 
             jeu.bJeuEnCours = true;
-            appeler(frm, "menuItem1_Click", null, EventArgs.Empty);
+            appeler(champ<MenuItem>(frm, "menu_Partie"), "OnPopup", EventArgs.Empty);
             Assert.IsFalse(champ<MenuItem>(frm, "menu_nouvellePartie").Enabled);
             frm.nouveauJeu();
             Assert.AreEqual("Impossible, jeu en cours !", champ<Label>(frm, "libInfo").Text);
@@ -245,8 +245,10 @@ namespace Belote.Tests
                 glisser(autorisee(jeu.joueur[0], true));
             }
             Assert.AreEqual(1, lignes);
-            // 152 in the cards, 10 for the last trick and 20 for the belote-rebelote of joueur[1].
-            Assert.AreEqual(182, jeu.equipe1.points.get(0) + jeu.equipe2.points.get(0));
+            // 152 in the cards, 10 for the last trick and 20 for the belote-rebelote of joueur[1],
+            // split 91 each: the taker's 91 are held in dispute.
+            Assert.AreEqual(182, jeu.equipe1.points.get(0) + jeu.equipe2.points.get(0) + jeu.pointsConflit);
+            Assert.AreEqual(91, jeu.pointsConflit);
             Assert.AreEqual(32, cartesEnJeu(jeu));
         }
 
@@ -454,6 +456,21 @@ namespace Belote.Tests
             Assert.AreEqual("83 91 71 12", autorisees(1, 74, 14, 84));
             Assert.AreEqual("91", autorisees(1, 81, 73, 74));
             Assert.AreEqual("91 71", autorisees(1, 111, 73, 74));
+        }
+
+        [Test]
+        public void Ordinateur_EntameUneCarteMaitreSelonLesCartesPermisesAuxAutres()
+        {
+            Jeu jeu = partie();
+            jeu.couleurAtout = 1;
+            main(jeu.joueur[1], 133, 111);
+            main(jeu.joueur[2], 13, 121);
+            main(jeu.joueur[3], 83);
+            main(jeu.joueur[0], 93);
+            Pli pli = new Pli(jeu.joueur[1], 1);
+            jeu.joueur[1].calculeCartesAutorisees(pli);
+            // The As de Pique beats the Roi de Pique; the Dame de Coeur cannot beat the Valet.
+            Assert.AreEqual(111, code(jeu.joueur[1].jouer(pli)));
         }
 
         private int remporte(int atout, params int[] pli)
