@@ -23,13 +23,13 @@ namespace Belote
 		private System.Windows.Forms.PictureBox picAtout;
 		private System.Windows.Forms.Label libPreneur;
 		private System.Windows.Forms.Label libInfo;
-		private System.Windows.Forms.MenuItem menuItem1;
+		private System.Windows.Forms.MenuItem menu_Separateur1;
 		private System.Windows.Forms.MenuItem menu_Preferences;
 		private System.Windows.Forms.MenuItem menu_APropos;
-		private System.Windows.Forms.MenuItem menuItem4;
+		private System.Windows.Forms.MenuItem menu_Separateur2;
 		private System.Windows.Forms.Button btnLog;
-		private System.Windows.Forms.MenuItem menuItem3;
-		private System.Windows.Forms.MenuItem menuItem5;
+		private System.Windows.Forms.MenuItem menu_Outils;
+		private System.Windows.Forms.MenuItem menu_Scores;
 		protected override void Dispose( bool disposing )
 		{
 			if( disposing )
@@ -46,12 +46,12 @@ namespace Belote
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
 			this.menu_Partie = new System.Windows.Forms.MenuItem();
 			this.menu_nouvellePartie = new System.Windows.Forms.MenuItem();
-			this.menuItem5 = new System.Windows.Forms.MenuItem();
-			this.menuItem1 = new System.Windows.Forms.MenuItem();
+			this.menu_Scores = new System.Windows.Forms.MenuItem();
+			this.menu_Separateur1 = new System.Windows.Forms.MenuItem();
 			this.menu_Preferences = new System.Windows.Forms.MenuItem();
-			this.menuItem4 = new System.Windows.Forms.MenuItem();
+			this.menu_Separateur2 = new System.Windows.Forms.MenuItem();
 			this.menu_quitter = new System.Windows.Forms.MenuItem();
-			this.menuItem3 = new System.Windows.Forms.MenuItem();
+			this.menu_Outils = new System.Windows.Forms.MenuItem();
 			this.menu_APropos = new System.Windows.Forms.MenuItem();
 			this.picPlateau = new System.Windows.Forms.PictureBox();
 			this.panel_Message = new System.Windows.Forms.Panel();
@@ -73,20 +73,20 @@ namespace Belote
 			// 
 			this.mainMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.menu_Partie,
-            this.menuItem3});
+            this.menu_Outils});
 			// 
 			// menu_Partie
 			// 
 			this.menu_Partie.Index = 0;
 			this.menu_Partie.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.menu_nouvellePartie,
-            this.menuItem5,
-            this.menuItem1,
+            this.menu_Scores,
+            this.menu_Separateur1,
             this.menu_Preferences,
-            this.menuItem4,
+            this.menu_Separateur2,
             this.menu_quitter});
 			this.menu_Partie.Text = "Partie";
-			this.menu_Partie.Popup += new System.EventHandler(this.menuItem1_Click);
+			this.menu_Partie.Popup += new System.EventHandler(this.menu_Partie_Popup);
 			// 
 			// menu_nouvellePartie
 			// 
@@ -94,16 +94,16 @@ namespace Belote
 			this.menu_nouvellePartie.Text = "Nouvelle partie";
 			this.menu_nouvellePartie.Click += new System.EventHandler(this.menu_nouvellePartie_Click);
 			// 
-			// menuItem5
+			// menu_Scores
 			// 
-			this.menuItem5.Index = 1;
-			this.menuItem5.Text = "Scores...";
-			this.menuItem5.Click += new System.EventHandler(this.menuItem5_Click);
+			this.menu_Scores.Index = 1;
+			this.menu_Scores.Text = "Scores...";
+			this.menu_Scores.Click += new System.EventHandler(this.menu_Scores_Click);
 			// 
-			// menuItem1
+			// menu_Separateur1
 			// 
-			this.menuItem1.Index = 2;
-			this.menuItem1.Text = "-";
+			this.menu_Separateur1.Index = 2;
+			this.menu_Separateur1.Text = "-";
 			// 
 			// menu_Preferences
 			// 
@@ -111,10 +111,10 @@ namespace Belote
 			this.menu_Preferences.Text = "Préférences...";
 			this.menu_Preferences.Click += new System.EventHandler(this.menu_Preferences_Click);
 			// 
-			// menuItem4
+			// menu_Separateur2
 			// 
-			this.menuItem4.Index = 4;
-			this.menuItem4.Text = "-";
+			this.menu_Separateur2.Index = 4;
+			this.menu_Separateur2.Text = "-";
 			// 
 			// menu_quitter
 			// 
@@ -122,12 +122,12 @@ namespace Belote
 			this.menu_quitter.Text = "Quitter";
 			this.menu_quitter.Click += new System.EventHandler(this.menu_quitter_Click_1);
 			// 
-			// menuItem3
+			// menu_Outils
 			// 
-			this.menuItem3.Index = 1;
-			this.menuItem3.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+			this.menu_Outils.Index = 1;
+			this.menu_Outils.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.menu_APropos});
-			this.menuItem3.Text = "Outils";
+			this.menu_Outils.Text = "Outils";
 			// 
 			// menu_APropos
 			// 
@@ -142,10 +142,10 @@ namespace Belote
 			this.picPlateau.Location = new System.Drawing.Point(0, 0);
 			this.picPlateau.Name = "picPlateau";
 			this.picPlateau.Size = new System.Drawing.Size(240, 243);
-			this.picPlateau.Click += new System.EventHandler(this.pictureBox1_Click);
-			this.picPlateau.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pictureBox1_MouseDown);
-			this.picPlateau.MouseMove += new System.Windows.Forms.MouseEventHandler(this.pictureBox1_MouseMove);
-			this.picPlateau.MouseUp += new System.Windows.Forms.MouseEventHandler(this.pictureBox1_MouseUp);
+			this.picPlateau.Click += new System.EventHandler(this.picPlateau_Click);
+			this.picPlateau.MouseDown += new System.Windows.Forms.MouseEventHandler(this.picPlateau_MouseDown);
+			this.picPlateau.MouseMove += new System.Windows.Forms.MouseEventHandler(this.picPlateau_MouseMove);
+			this.picPlateau.MouseUp += new System.Windows.Forms.MouseEventHandler(this.picPlateau_MouseUp);
 			// 
 			// panel_Message
 			// 
@@ -783,7 +783,7 @@ namespace Belote
 			partie.joueurPrendPasAtout(joueurActuel, partie.tour1);
 		}
 
-		private void pictureBox1_Click(object sender, System.EventArgs e)
+		private void picPlateau_Click(object sender, System.EventArgs e)
 		{
 		}
 
@@ -792,7 +792,7 @@ namespace Belote
 		/// on cherche s'il ets sur une carte.
 		/// si oui, on l'identifie
 		/// </summary>
-		private void pictureBox1_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		private void picPlateau_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if (joueCarte == false) return;
 			
@@ -826,7 +826,7 @@ namespace Belote
 		/// on a trouvé une carte.
 		/// donc on met a jour sa position graphique
 		/// </summary>
-		private void pictureBox1_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+		private void picPlateau_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if (carteSelectionnee != null)
 			{
@@ -841,7 +841,7 @@ namespace Belote
 		/// l'utilisateur vient de lever son doigt
 		/// on demande à l'interface de jouer
 		/// </summary>
-		private void pictureBox1_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+		private void picPlateau_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			Carte c;
 			c = carteSelectionnee;
@@ -872,7 +872,7 @@ namespace Belote
 			}
 		}
 
-		private void menuItem1_Click(object sender, System.EventArgs e)
+		private void menu_Partie_Popup(object sender, System.EventArgs e)
 		{
 			// Runs when the Partie menu opens, so "Nouvelle partie" cannot be chosen while a game
 			// is in progress.
@@ -906,11 +906,6 @@ namespace Belote
 		private void menuActivation_Click(object sender, System.EventArgs e)
 		{
 			
-		}
-
-		private void menuItem5_Click(object sender, System.EventArgs e)
-		{
-			new Scores(partie.equipe1, partie.equipe2, partie.pointsConflit);
 		}
 	}
 }

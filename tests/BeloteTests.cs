@@ -111,9 +111,9 @@ namespace Belote.Tests
         private void glisser(Carte c)
         {
             System.Drawing.Point centre = frm.pointAncrage[4];
-            appeler(frm, "pictureBox1_MouseDown", frm, new MouseEventArgs(MouseButtons.Left, 1, c.x_plateau + 2, c.y_plateau + 2, 0));
-            appeler(frm, "pictureBox1_MouseMove", frm, new MouseEventArgs(MouseButtons.Left, 0, centre.X, centre.Y, 0));
-            appeler(frm, "pictureBox1_MouseUp", frm, new MouseEventArgs(MouseButtons.Left, 1, centre.X, centre.Y, 0));
+            appeler(frm, "picPlateau_MouseDown", frm, new MouseEventArgs(MouseButtons.Left, 1, c.x_plateau + 2, c.y_plateau + 2, 0));
+            appeler(frm, "picPlateau_MouseMove", frm, new MouseEventArgs(MouseButtons.Left, 0, centre.X, centre.Y, 0));
+            appeler(frm, "picPlateau_MouseUp", frm, new MouseEventArgs(MouseButtons.Left, 1, centre.X, centre.Y, 0));
         }
 
         private static Carte autorisee(Joueur j, bool valeur)
@@ -339,7 +339,7 @@ namespace Belote.Tests
                     litige = champ<Label>(s, "libConflit").Visible;
                     s.Close();
                 });
-                champ<MenuItem>(frm, "menuItem5").PerformClick();
+                champ<MenuItem>(frm, "menu_Scores").PerformClick();
             };
             ouvrir();
             Assert.AreEqual(0, lignes);
