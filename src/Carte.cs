@@ -156,7 +156,7 @@ namespace Belote
 
                 // calulcer la hauteur et largeur du cadre de texte
                 int largeurCadreTexte = (int)sizeString.Width;
-                int hauteurCadreTexte = (int)g.MeasureString(c.ToStringCourt(), f).Height;
+                int hauteurCadreTexte = (int)sizeString.Height;
                 // calulcer la grosseur du symbole coeur sur la carte
                 int sizeImgCoeur = (int)(largeurCarte * .28);
                 // The symbol never goes below 8 pixels; at width 29 it is exactly 8.
@@ -237,9 +237,7 @@ namespace Belote
 
         public override string ToString()
         {
-            string s="";
-
-            s = "" + nombre;
+            string s = "" + nombre;
             if (nombre == 11)
                 s = "Valet";
             if (nombre == 12)
@@ -265,10 +263,8 @@ namespace Belote
         }
         public string ToStringCourt()
         {
-            string s = "";
-
             // The ace has no letter here and shows its number.
-            s = "" + nombre;
+            string s = "" + nombre;
             if (nombre == 11)
                 s = "V";
             if (nombre == 12)

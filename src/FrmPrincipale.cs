@@ -334,13 +334,10 @@ namespace Belote
 			partie = new Jeu(pref);
 			partie.setInterface(this);
 			
-			string strAppName;
-			strAppName = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name.ToString();
-			System.Reflection.Assembly assembly;
-			assembly = System.Reflection.Assembly.GetExecutingAssembly();
+			System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
 			// The resource name is the assembly name plus ".Images.Tapis.gif", so the embedded
 			// file must keep that path relative to the assembly name.
-			System.IO.Stream fluxTapis = assembly.GetManifestResourceStream(strAppName + ".Images.Tapis.gif");
+			System.IO.Stream fluxTapis = assembly.GetManifestResourceStream(assembly.GetName().Name + ".Images.Tapis.gif");
 			System.Drawing.Bitmap imgTapis = new System.Drawing.Bitmap(fluxTapis);
 			tapis = new System.Drawing.Bitmap(picPlateau.Width, picPlateau.Height);
 			// The felt image is stretched to the board size once, so redraws only need to copy it.
@@ -496,7 +493,7 @@ namespace Belote
 			// The bubble is the text width plus 20 and four times the text height. The text is
 			// drawn in the middle quarter.
 			width = (int)sz.Width + 20;
-			height = (int)g.MeasureString(msg, fnt).Height * 4;
+			height = (int)sz.Height * 4;
 			
 			pos_x = _x - width / 2;
 			pos_y = _y - height / 2;
