@@ -54,7 +54,7 @@ namespace Belote
         private int getDelaiJouer()
         {
             // le délai est calculé selon la paramètre fourni par l'utilisateur
-            return (int)((1 - ((double)pref.getVitesseJeu() / 10.0)) * 800 + 200);
+            return (int)((1 - (pref.getVitesseJeu() / 10.0)) * 800 + 200);
         }
         /// <summary>
         /// Speed 0 gives 1200 ms, speed 5 gives 850 ms and speed 10 gives 500 ms.
@@ -62,7 +62,7 @@ namespace Belote
         private int getDelaiNouvellePli()
         {
             // le délai est calculé selon la paramètre fourni par l'utilisateur
-            return (int)((1 - ((double)pref.getVitesseJeu() / 10.0)) * 700 + 500);
+            return (int)((1 - (pref.getVitesseJeu() / 10.0)) * 700 + 500);
         }
         /// <summary>
         /// Speed 0 gives 1100 ms, speed 5 gives 750 ms and speed 10 gives 400 ms.
@@ -70,7 +70,7 @@ namespace Belote
         private int getDelaiJePrendOuPas()
         {
             // le délai est calculé selon la paramètre fourni par l'utilisateur
-            return (int)((1 - ((double)pref.getVitesseJeu() / 10.0)) * 700 + 400);
+            return (int)((1 - (pref.getVitesseJeu() / 10.0)) * 700 + 400);
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace Belote
         public int getSeuilPreneur()
         {
             // le seuil est calculé selon la paramètre fourni par l'utilisateur
-            return (int)(((double)pref.getNiveauJeuOrdiPrend() / 10.0) * 30 + 50);
+            return (int)((pref.getNiveauJeuOrdiPrend() / 10.0) * 30 + 50);
         }
 
         public void initialiserJoueurs()
@@ -223,22 +223,21 @@ namespace Belote
 
         public void premierTour(Joueur joueurContinu)
         {
-            Joueur j = joueurContinu;
             tour1 = true;
 
             // Bidding and play run as nested calls, not as a loop. Each computer decision calls
             // the next step, so the stack unwinds only when a human must act or when the interface
             // is handed control.
-            if (j.ordinateurControle)
+            if (joueurContinu.ordinateurControle)
             {
                 // l'ordinateur doit décider s'il prends l'atout montré
-                if (j.prendreAtoutPremierTour(carteAtout))
+                if (joueurContinu.prendreAtoutPremierTour(carteAtout))
                 {
-                    joueurPrendAtout(j, carteAtout.getCouleur(), true);
+                    joueurPrendAtout(joueurContinu, carteAtout.getCouleur(), true);
                 }
                 else
                 {
-                    joueurPrendPasAtout(j, true);
+                    joueurPrendPasAtout(joueurContinu, true);
                 }
             }
             else
@@ -246,35 +245,34 @@ namespace Belote
                 // For the human, the busy flag is cleared before the interface asks for the
                 // decision.
                 jeuEnCours(false);
-                objInterface.notifDemandePreneur(j, carteAtout, true);
+                objInterface.notifDemandePreneur(joueurContinu, carteAtout, true);
             }
         }
 
         public void deuxiemeTour(Joueur joueurContinu)
         {
-            Joueur j = joueurContinu;
             int nCouleur = 0;
 
             tour1 = false;
 
-            if (j.ordinateurControle)
+            if (joueurContinu.ordinateurControle)
             {
                 // l'ordinateur doit décider s'il prends l'une des couleurs disponibles
-                nCouleur = j.prendreAtoutDeuxiemeTour(carteAtout);
+                nCouleur = joueurContinu.prendreAtoutDeuxiemeTour(carteAtout);
                 // A value of 0 or less means the computer passes.
                 if (nCouleur > 0)
                 {
-                    joueurPrendAtout(j, nCouleur, false);
+                    joueurPrendAtout(joueurContinu, nCouleur, false);
                 }
                 else
                 {
-                    joueurPrendPasAtout(j, false);
+                    joueurPrendPasAtout(joueurContinu, false);
                 }
             }
             else
             {
                 jeuEnCours(false);
-                objInterface.notifDemandePreneur(j, carteAtout, false);
+                objInterface.notifDemandePreneur(joueurContinu, carteAtout, false);
             }
         }
 
@@ -367,20 +365,19 @@ namespace Belote
             jeuEnCours(true);
 
             this.joueurCommence = joueurCommence;
-            Joueur j = joueurCommence;
 
             // A new trick is led by the given player, with the current trump.
             pliCourant = new Pli(joueurCommence, couleurAtout);
-            j.calculeCartesAutorisees(pliCourant);
+            joueurCommence.calculeCartesAutorisees(pliCourant);
 
-            if (j.ordinateurControle)
+            if (joueurCommence.ordinateurControle)
             {
-                jouerCarte(j, j.jouer(pliCourant));
+                jouerCarte(joueurCommence, joueurCommence.jouer(pliCourant));
             }
             else
             {
                 bJeuEnCours = false;
-                objInterface.notifJouer(j, pliCourant);
+                objInterface.notifJouer(joueurCommence, pliCourant);
             }
         }
 
@@ -389,27 +386,25 @@ namespace Belote
         /// </summary>
         public void continuerPli(Joueur joueurActuel)
         {
-            Joueur j = joueurActuel;
-
             jeuEnCours(true);
-            j.calculeCartesAutorisees(pliCourant);
+            joueurActuel.calculeCartesAutorisees(pliCourant);
 
             // voir si le pli est fini
-            if (j == joueurCommence)
+            if (joueurActuel == joueurCommence)
             {
                 pliCourant.getJoueurRemporte().equipe.pliGagne(pliCourant);
                 jouerPliSuivante(pliCourant.getJoueurRemporte());
                 sleep(getDelaiNouvellePli());
             }
             else {
-                if (j.ordinateurControle)
+                if (joueurActuel.ordinateurControle)
                 {
-                    jouerCarte(j, j.jouer(pliCourant));
+                    jouerCarte(joueurActuel, joueurActuel.jouer(pliCourant));
                 }
                 else
                 {
                     jeuEnCours(false);
-                    objInterface.notifJouer(j, pliCourant);
+                    objInterface.notifJouer(joueurActuel, pliCourant);
                 }
 
             }
